@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 /// </summary>
 public class MyNetworkRequest_AllQuestions : MyNetworkClientRequest {
 	public MyNetworkRequest_AllQuestions() {
+		this.waitingPanel = MyMenuManager.instance.panelClient_LoadCheckQuestion;
 		this.requestID = 2;
 	}
 
@@ -52,6 +53,8 @@ public class MyNetworkRequest_AllQuestions : MyNetworkClientRequest {
 		MySurveyQuestion[] allQuestions = JsonConvert.DeserializeObject<MySurveyQuestion[]> (response.message01);
 		
 		MyClientDBManager.instance.allQuestions = allQuestions;
+
+		this.waitingPanel.EndRequest ();
 	}
 
 	public override void HandleError() {

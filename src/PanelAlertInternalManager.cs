@@ -19,8 +19,24 @@ public class PanelAlertInternalManager : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// Shows the queued alerts one at a time, each once no alert is showing.
+    /// </summary>
     private void Update()
     {
+        if (MyMenuManager.instance.isAnAlertActive()) return;
+
+        AlertMessage msg = null;
+        lock (synchObject)
+        {
+            if (messages.Count > 0)
+            {
+                msg = (AlertMessage) messages[0];
+                messages.RemoveAt(0);
+            }
+        }
+
+        if (msg != null) ShowAlertMessageInfo(msg);
     }
 
     public static void ShowAlertMessageError(int errorCode)
@@ -57,6 +73,7 @@ public class PanelAlertInternalManager : MonoBehaviour
     private void ShowAlertMessageInfo(AlertMessage msg)
     {
         PanelAlertInfo pError = MyMenuManager.instance.panelAlertInfo;
+        pError.messageText = msg.message;
 
         MyMenuManager.instance.OpenPanel(pError);
     }

@@ -113,8 +113,8 @@ public class PanelQuestion : MyMenuPanel
 	
 	public bool IsThisAnswerSelected(string answerID)
 	{
-		// This is a substring test, so the ID "A1" would also match a selection of "A12".
-		return this.answerSelected.Contains(answerID);
+		// Whole IDs of the comma list are compared, so "1" does not match a selection of "10".
+		return System.Array.IndexOf(this.answerSelected.Split(MySurveyAnswer.ANSWER_SEPARATOR), answerID) >= 0;
 	}
 	
 	public string GetAnswerSelected()

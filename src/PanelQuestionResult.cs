@@ -155,9 +155,9 @@ public class PanelQuestionResult : MyMenuPanel
 		{
 			MySurveyAnswer answer = allAnswers[x];
 			
-			// Substring match on the stored comma list, so one response counts for each answer it
-			// contains.
-			if (answer.Value.Contains(answerID))
+			// Whole IDs of the stored comma list are compared, so one response counts for each
+			// answer it contains.
+			if (Array.IndexOf(answer.Value.Split(MySurveyAnswer.ANSWER_SEPARATOR), answerID) >= 0)
 			{
 				total++;	
 			}
