@@ -112,8 +112,8 @@ public static class Host
 	}
 
 	/// <summary>
-	/// An object holding the component, with a child object for each GameObject, Text, InputField
-	/// and LayoutElement that the component's public fields name. A root object waits inactive
+	/// An object holding the component and the LayoutElement that its public fields name, with a
+	/// child object for each GameObject, Text and InputField they name. A root object waits inactive
 	/// until it is set up.
 	/// </summary>
 	private static Component Build(Type type, string name, GameObject parent)
@@ -132,7 +132,9 @@ public static class Host
 				if (f.Name.StartsWith(container.Key) && f.GetValue(c) == null) parentOfField = container.Value;
 			if (f.FieldType == typeof(GameObject) && f.GetValue(c) == null)
 				f.SetValue(c, new GameObject(f.Name, parentOfField));
-			else if (f.FieldType == typeof(Text) || f.FieldType == typeof(InputField) || f.FieldType == typeof(LayoutElement))
+			else if (f.FieldType == typeof(LayoutElement))
+				f.SetValue(c, go.AddComponent<LayoutElement>());
+			else if (f.FieldType == typeof(Text) || f.FieldType == typeof(InputField))
 				f.SetValue(c, new GameObject(f.Name, parentOfField).AddComponent(f.FieldType));
 		}
 		return c;
