@@ -155,7 +155,9 @@ public static class Host
 		if (parts[0] == "type")
 		{
 			parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-			go.GetComponent<InputField>().text = parts.Length > 2 ? parts[2] : string.Empty;
+			InputField input = go.GetComponent<InputField>();
+			if (input == null) throw new ArgumentException("no input field at " + parts[1]);
+			input.text = parts.Length > 2 ? parts[2] : string.Empty;
 			return null;
 		}
 		if (parts[0] != "click" || parts.Length < 3) throw new ArgumentException("unknown command: " + line);

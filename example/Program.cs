@@ -15,9 +15,9 @@ public static class Program
 		{
 			Host.Start(args);
 		}
-		catch (ArgumentException e)
+		catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException)
 		{
-			Console.Error.WriteLine(e.Message);
+			Console.Error.WriteLine(Host.Usage);
 			return 2;
 		}
 
