@@ -15,8 +15,8 @@ public class MyNetworkRequest_AllQuestions : MyNetworkClientRequest {
 	// TX Request
 	////////////////
 	public override void StartRequest() {
-		waitingPanel.StartRequest ();
 		MyMenuManager.instance.OpenPanel (waitingPanel);
+		waitingPanel.StartRequest ();
 	}
 
 	public override string GetRequest()

@@ -20,8 +20,8 @@ public class MyNetworkRequest_AllQuestionsSurvey : MyNetworkClientRequest {
 	// TX Request
 	////////////////
 	public override void StartRequest() {
-		this.waitingPanel.StartRequest ();
 		MyMenuManager.instance.OpenPanel (waitingPanel);
+		this.waitingPanel.StartRequest ();
 	}
 
 	public override string GetRequest()

@@ -24,8 +24,8 @@ public class MyNetworkRequest_CheckOpenQuestion : MyNetworkClientRequest {
 	// TX Request
 	////////////////
 	public override void StartRequest() {
-		waitingPanel.StartRequest ();
 		MyMenuManager.instance.OpenPanel (waitingPanel);
+		waitingPanel.StartRequest ();
 	}
 
 	public override string GetRequest()

@@ -24,8 +24,8 @@ public class MyNetworkRequest_SendAnswer : MyNetworkClientRequest {
 	// TX Request
 	////////////////
 	public override void StartRequest() {
-		this.waitingPanel.StartRequest ();
 		MyMenuManager.instance.OpenPanel (this.waitingPanel);
+		this.waitingPanel.StartRequest ();
 	}
 
 	public override string GetRequest()

@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 /// <summary>
@@ -40,6 +42,37 @@ public class NetworkTests
 			app.Until(() => App.Text("Managers/PanelClient_Ping/message") == "Impossibile connettersi al server. Controllare l'indirizzo e riprovare");
 
 			Assert.False(MyNetworkClientManager.instance.connectionTestOk);
+		}
+	}
+
+	[Fact]
+	public void RequestsWithNoReplyTimeOutOnTheirWaitingPanels()
+	{
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		silent.AcceptSocketAsync();
+		try
+		{
+			using (App app = new App("client", "--port", ((IPEndPoint)silent.LocalEndpoint).Port.ToString()).ToMenu())
+			{
+				MyDataManager.instance.InitClientDemoQuestionData();
+				MySurveyQuestion question = MyDataManager.instance.jsonQuestionData[0];
+				PanelQuestion.OpenQuestion(App.Menu.panelMain, question, PanelQuestion.TYPE_PART_OF_SURVEY, null);
+				app.Click("Managers/PanelQuestion/Answer_01", "OnClick_Answer");
+				app.Click("Managers/PanelQuestion/buttonConfirm", "OnClick_Confirm");
+				MyNetworkClientRequest.SendRequest_AllQuestionsSurvey("SURVEY_001");
+				app.Until(() => App.Shown("Managers/PanelClient_LoadCheckSurvey/buttonOk") && App.Shown("Managers/PanelClient_SendAnswer/buttonOk"));
+
+				Assert.False(App.Shown("Managers/PanelClient_LoadCheckSurvey/waitingIcon"));
+				Assert.StartsWith("Errore durante l'invio.", App.Text("Managers/PanelClient_SendAnswer/message"));
+				app.Click("Managers/PanelClient_SendAnswer/buttonOk", "OnClick_Ok");
+				Assert.True(App.Menu.IsPanelActive(App.Menu.panelQuestion));
+				Assert.Same(question, App.Menu.panelQuestion.GetQuestion());
+			}
+		}
+		finally
+		{
+			silent.Stop();
 		}
 	}
 
