@@ -186,61 +186,61 @@ public class MyServerDBManager : MonoBehaviour
         {
             var foundElement = GetAnswerByUser(a.SurveyID, a.QuestionID, a.UserID);
             if (foundElement == null) newAnswer = true;
-        }
 
-        DateTime currentTime = DateTime.Now;
+            DateTime currentTime = DateTime.Now;
 
-        if (newAnswer) //new answer
-        {
-            // For example, SURVEY_001, Q01 and user U7 give "SURVEY_001_Q01_U7". The DateTimeID is
-            // not part of it.
-            string id = a.SurveyID + "_" + a.QuestionID + "_" + a.UserID;
-            string q = " INSERT INTO " + TABLE_SURVEY_ANSWER +
-                       " (ObjectID, Updated, Created, DateTimeID, SurveyID, QuestionID, UserID," +
-                       " Value, Status) " +
-                       " VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)";
-            // Created and Updated get the same DateTime.Now. DateTimeID is always taken from
-            // MySystemManager and never from the caller.
-            dbManager.Execute(q,
-                id,
-                currentTime,
-                currentTime,
-                MySystemManager.GetDateTimeID(),
-                a.SurveyID,
-                a.QuestionID,
-                a.UserID,
-                a.Value,
-                a.Status);
+            if (newAnswer) //new answer
+            {
+                // For example, SURVEY_001, Q01 and user U7 give "SURVEY_001_Q01_U7". The DateTimeID is
+                // not part of it.
+                string id = a.SurveyID + "_" + a.QuestionID + "_" + a.UserID;
+                string q = " INSERT INTO " + TABLE_SURVEY_ANSWER +
+                           " (ObjectID, Updated, Created, DateTimeID, SurveyID, QuestionID, UserID," +
+                           " Value, Status) " +
+                           " VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)";
+                // Created and Updated get the same DateTime.Now. DateTimeID is always taken from
+                // MySystemManager and never from the caller.
+                dbManager.Execute(q,
+                    id,
+                    currentTime,
+                    currentTime,
+                    MySystemManager.GetDateTimeID(),
+                    a.SurveyID,
+                    a.QuestionID,
+                    a.UserID,
+                    a.Value,
+                    a.Status);
 
-            a.ObjectID = id;
-            a.Created = currentTime;
-            a.Updated = currentTime;
-        }
-        else //existing answer
-        {
-            // Only Updated, Value and Status change. ObjectID and Created keep their stored
-            // values.
-            string q = " UPDATE " + TABLE_SURVEY_ANSWER +
-                       " SET " +
-                       "  Updated = ? , " +
-                       "  Value = ? , " +
-                       "  Status = ? " +
-                       " WHERE SurveyID = ? " +
-                       " AND QuestionID = ? " +
-                       " AND UserID = ? " +
-                       " AND DateTimeID = ? " +
-                       "";
-            dbManager.Execute(q,
-                currentTime,
-                a.Value, a.Status,
-                a.SurveyID,
-                a.QuestionID,
-                a.UserID,
-                MySystemManager.GetDateTimeID()
-            );
+                a.ObjectID = id;
+                a.Created = currentTime;
+                a.Updated = currentTime;
+            }
+            else //existing answer
+            {
+                // Only Updated, Value and Status change. ObjectID and Created keep their stored
+                // values.
+                string q = " UPDATE " + TABLE_SURVEY_ANSWER +
+                           " SET " +
+                           "  Updated = ? , " +
+                           "  Value = ? , " +
+                           "  Status = ? " +
+                           " WHERE SurveyID = ? " +
+                           " AND QuestionID = ? " +
+                           " AND UserID = ? " +
+                           " AND DateTimeID = ? " +
+                           "";
+                dbManager.Execute(q,
+                    currentTime,
+                    a.Value, a.Status,
+                    a.SurveyID,
+                    a.QuestionID,
+                    a.UserID,
+                    MySystemManager.GetDateTimeID()
+                );
 
-            // On this path a.ObjectID and a.Created keep whatever the caller passed in.
-            a.Updated = currentTime;
+                // On this path a.ObjectID and a.Created keep whatever the caller passed in.
+                a.Updated = currentTime;
+            }
         }
 
         return a;
@@ -258,53 +258,54 @@ public class MyServerDBManager : MonoBehaviour
         {
             var foundElement = GetPermissionOnQuestion(a.SurveyID, a.QuestionID);
             if (foundElement == null) newPermission = true;
-        }
 
-        DateTime currentTime = DateTime.Now;
+            DateTime currentTime = DateTime.Now;
 
-        if (newPermission) //new permission
-        {
-            // For example, "SURVEY_001_Q01".
-            string id = a.SurveyID + "_" + a.QuestionID;
-            string q = " INSERT INTO " + TABLE_SURVEY_PERMISSION +
-                       " (ObjectID, Updated, Created, DateTimeID, SurveyID, QuestionID, PermissionType, Status) " +
-                       " VALUES (?, ?, ?, ?, ?, " +
-                       " ?, ?, ?)";
-            dbManager.Execute(q,
-                id,
-                currentTime,
-                currentTime,
-                MySystemManager.GetDateTimeID(),
-                a.SurveyID,
-                a.QuestionID,
-                a.PermissionType,
-                a.Status);
+            if (newPermission) //new permission
+            {
+                // For example, "SURVEY_001_Q01".
+                string id = a.SurveyID + "_" + a.QuestionID;
+                string q = " INSERT INTO " + TABLE_SURVEY_PERMISSION +
+                           " (ObjectID, Updated, Created, DateTimeID, SurveyID, QuestionID, PermissionType, Status) " +
+                           " VALUES (?, ?, ?, ?, ?, " +
+                           " ?, ?, ?)";
+                dbManager.Execute(q,
+                    id,
+                    currentTime,
+                    currentTime,
+                    MySystemManager.GetDateTimeID(),
+                    a.SurveyID,
+                    a.QuestionID,
+                    a.PermissionType,
+                    a.Status);
 
 
-            a.ObjectID = id;
-            a.Created = currentTime;
-            a.Updated = currentTime;
-        }
-        else //old permission already
-        {
-            string q = " UPDATE " + TABLE_SURVEY_PERMISSION +
-                       " SET " +
-                       "  Updated = ? , " +
-                       "  PermissionType = ? , " +
-                       "  Status = ? " +
-                       " WHERE SurveyID = ? " +
-                       " AND QuestionID = ? " +
-                       " AND DateTimeID = ? " +
-                       "";
-            // On this path the returned object keeps the Updated value it was given.
-            dbManager.Execute(q,
-                currentTime,
-                a.PermissionType,
-                a.Status,
-                a.SurveyID,
-                a.QuestionID,
-                MySystemManager.GetDateTimeID()
-            );
+                a.ObjectID = id;
+                a.Created = currentTime;
+                a.Updated = currentTime;
+            }
+            else //old permission already
+            {
+                string q = " UPDATE " + TABLE_SURVEY_PERMISSION +
+                           " SET " +
+                           "  Updated = ? , " +
+                           "  PermissionType = ? , " +
+                           "  Status = ? " +
+                           " WHERE SurveyID = ? " +
+                           " AND QuestionID = ? " +
+                           " AND DateTimeID = ? " +
+                           "";
+                dbManager.Execute(q,
+                    currentTime,
+                    a.PermissionType,
+                    a.Status,
+                    a.SurveyID,
+                    a.QuestionID,
+                    MySystemManager.GetDateTimeID()
+                );
+
+                a.Updated = currentTime;
+            }
         }
 
         return a;
