@@ -29,7 +29,7 @@ public class MyNetworkRequest_AllQuestionsSurvey : MyNetworkClientRequest {
 		MyNetworkMessage request = new MyNetworkMessage();
 		request.message01 = this.surveyID;
 		// The device ID lets the reply carry this user's own answers.
-		request.message02 = MySystemManager.GetUUUID ();
+		request.message02 = MySystemManager.GetUUID ();
 		return request.Serialize();
 	}
 

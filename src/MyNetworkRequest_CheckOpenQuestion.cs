@@ -31,7 +31,7 @@ public class MyNetworkRequest_CheckOpenQuestion : MyNetworkClientRequest {
 	public override string GetRequest()
 	{
 		MyNetworkMessage request = new MyNetworkMessage();
-		request.message01 = MySystemManager.GetUUUID ();
+		request.message01 = MySystemManager.GetUUID ();
 		return request.Serialize();
 	}
 

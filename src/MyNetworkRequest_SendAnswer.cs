@@ -34,7 +34,7 @@ public class MyNetworkRequest_SendAnswer : MyNetworkClientRequest {
 		MySurveyAnswer answer = new MySurveyAnswer ();
 		answer.SurveyID = this.surveyID;
 		answer.QuestionID = this.questionID;
-		answer.UserID = MySystemManager.GetUUUID ();
+		answer.UserID = MySystemManager.GetUUID ();
 		answer.Value = this.value;
 		// Sent answers are always marked ENABLED.
 		answer.Status = "ENABLED"; // DISABLED
@@ -59,7 +59,7 @@ public class MyNetworkRequest_SendAnswer : MyNetworkClientRequest {
 		MySurveyAnswer answer = new MySurveyAnswer ();
 		answer.SurveyID = this.surveyID;
 		answer.QuestionID = this.questionID;
-		answer.UserID = MySystemManager.GetUUUID ();
+		answer.UserID = MySystemManager.GetUUID ();
 		answer.Value = this.value;
 		answer.Status = "ENABLED"; // DISABLED
 

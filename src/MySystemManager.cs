@@ -17,7 +17,7 @@ public class MySystemManager
     /// This device's unique id, made on first use and kept in the persistent data folder, so it
     /// stays the same across restarts.
     /// </summary>
-    public static string GetUUUID()
+    public static string GetUUID()
     {
         string path = Path.Combine(Application.persistentDataPath, "DeviceID.txt");
         if (!File.Exists(path))

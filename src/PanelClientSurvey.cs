@@ -109,7 +109,7 @@ public class PanelClientSurvey : MyMenuPanel
 	private int GetTotalUnAnsweredQuestions()
 	{
 		int tAnswers = 0;
-		string uuid = MySystemManager.GetUUUID();		
+		string uuid = MySystemManager.GetUUID();		
 		
 		for (int a = 0; a < SURVEY_QUESTIONS.Length; a++)
 		{
@@ -131,7 +131,7 @@ public class PanelClientSurvey : MyMenuPanel
 	/// </summary>
 	public MySurveyQuestion GetFirstQuestionUnAnswered()
 	{		
-		string uuid = MySystemManager.GetUUUID();
+		string uuid = MySystemManager.GetUUID();
 					
 		for (int a = 0; a < SURVEY_QUESTIONS.Length; a++)
 		{

@@ -45,12 +45,12 @@ public class DataTests
 		using (App first = new App("server"))
 		{
 			App.Answer("SURVEY_001", "Q01", "U1", "1");
-			string device = MySystemManager.GetUUUID();
+			string device = MySystemManager.GetUUID();
 
 			using (App again = new App(first.folder, new[] { "server", "--erase" }))
 			{
 				Assert.Empty(App.DB.GetAllAnswers());
-				Assert.NotEqual(device, MySystemManager.GetUUUID());
+				Assert.NotEqual(device, MySystemManager.GetUUID());
 			}
 		}
 	}

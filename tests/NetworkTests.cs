@@ -95,7 +95,7 @@ public class NetworkTests
 	{
 		using (App app = StartServer(App.FreePort()))
 		{
-			App.Answer("SURVEY_001", "Q01", MySystemManager.GetUUUID(), "1");
+			App.Answer("SURVEY_001", "Q01", MySystemManager.GetUUID(), "1");
 			App.Answer("SURVEY_001", "Q02", "another device", "1");
 			App.Menu.OpenPanel(App.Menu.panelMain);
 			MyNetworkClientRequest.SendRequest_AllQuestionsSurvey("SURVEY_001");
@@ -131,7 +131,7 @@ public class NetworkTests
 			Assert.False(App.Menu.IsPanelActive(cc));
 
 			App.Menu.panelQuestion.OnClick_Close();
-			App.Answer("CASO_CLINICO_01", "Question_002", MySystemManager.GetUUUID(), "2");
+			App.Answer("CASO_CLINICO_01", "Question_002", MySystemManager.GetUUID(), "2");
 			MyNetworkClientRequest.SendRequest_CheckOpenQuestion(cc);
 			app.Until(() => App.Menu.IsPanelActive(App.Menu.panelAlertInfo));
 			Assert.Equal("Hai già risposto a questa domanda!", App.Menu.panelAlertInfo.messageText);
@@ -148,7 +148,7 @@ public class NetworkTests
 			MyNetworkClientRequest.SendRequest_Answer("SURVEY_001", "Q03", "1,10");
 			app.Until(() => App.Text("Managers/PanelClient_SendAnswer/message") == "Risposta Inviata con successo");
 
-			MySurveyAnswer stored = App.DB.GetAnswerByUser("SURVEY_001", "Q03", MySystemManager.GetUUUID());
+			MySurveyAnswer stored = App.DB.GetAnswerByUser("SURVEY_001", "Q03", MySystemManager.GetUUID());
 			Assert.Equal("1,10", stored.Value);
 			Assert.Equal("Q01", App.Menu.panelClientSurvey.GetFirstQuestionUnAnswered().QuestionID);
 			PanelClientSurvey.SURVEY_QUESTIONS = new[] { App.DB.GetQuestionInSurvey("SURVEY_001", "Q03") };
