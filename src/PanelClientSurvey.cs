@@ -39,9 +39,7 @@ public class PanelClientSurvey : MyMenuPanel
 
 	public override void Open()
 	{
-		// The name says unanswered, but this returns the number of questions that already have an
-		// answer.
-		this.totalAnswers = GetTotalUnAnsweredQuestions();
+		this.totalAnswers = GetTotalAnsweredQuestions();
 		
 		
 		// SURVEY_QUESTIONS must be set before opening; a null array throws here.
@@ -95,7 +93,7 @@ public class PanelClientSurvey : MyMenuPanel
 		// Linear search matching on both survey ID and question ID; the first match wins.
 		for (int c = 0; c < SURVEY_ANSWERS.Count; c++)
 		{
-			MySurveyAnswer answer = ((MySurveyAnswer)SURVEY_ANSWERS[c]);
+			MySurveyAnswer answer = SURVEY_ANSWERS[c];
 			
 			if (answer.SurveyID.Equals(surveyID) && answer.QuestionID.Equals(questionID))
 			{
@@ -106,11 +104,10 @@ public class PanelClientSurvey : MyMenuPanel
 		return null;
 	}
 
-	private int GetTotalUnAnsweredQuestions()
+	private int GetTotalAnsweredQuestions()
 	{
 		int tAnswers = 0;
-		string uuid = MySystemManager.GetUUID();		
-		
+
 		for (int a = 0; a < SURVEY_QUESTIONS.Length; a++)
 		{
 			MySurveyQuestion question = SURVEY_QUESTIONS [a];
@@ -131,8 +128,6 @@ public class PanelClientSurvey : MyMenuPanel
 	/// </summary>
 	public MySurveyQuestion GetFirstQuestionUnAnswered()
 	{		
-		string uuid = MySystemManager.GetUUID();
-					
 		for (int a = 0; a < SURVEY_QUESTIONS.Length; a++)
 		{
 			MySurveyQuestion question = SURVEY_QUESTIONS [a];
