@@ -121,7 +121,7 @@ public class MyNetworkRequest_CheckOpenQuestion : MyNetworkClientRequest {
 			}
 			
 			// Apri il pannello per l'utente
-			if (PanelQuestion.OpenQuestion (toReturnTo, currentQuestion, 1, lastAnswer)) {
+			if (PanelQuestion.OpenQuestion (toReturnTo, currentQuestion, PanelQuestion.TYPE_SINGLE_QUESTION, lastAnswer)) {
 				// toReturnTo closes only when OpenQuestion succeeds. The waiting panel closes
 				// either way, through ClosePanel rather than EndRequest.
 				MyMenuManager.instance.ClosePanel (toReturnTo);

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class PanelQuestionResult : MyMenuPanel
 {
-	private int questionType = 1;
+	private int questionType = PanelQuestion.TYPE_SINGLE_QUESTION;
 	private int indexInSurvey = 0;
 	private int totalInSurvey = 0;	
     
@@ -35,8 +35,8 @@ public class PanelQuestionResult : MyMenuPanel
 		questionTitle.text = question.QuestionTitle;
 		questionDesc.text = question.QuestionTxt;
 		
-		// Type 1 is a single question, so there is no prev or next navigation.
-		if (this.questionType == 1)
+		// A single question has no prev or next navigation.
+		if (this.questionType == PanelQuestion.TYPE_SINGLE_QUESTION)
 		{
 			buttonPrev.SetActive(false);
 			buttonNext.SetActive(false);

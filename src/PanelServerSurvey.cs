@@ -310,15 +310,15 @@ public class PanelServerSurvey : MyMenuPanel {
 	}
 
 	/// <summary>
-	/// Type 1 starts from the selected question. Type 0 is used from the summary and starts at the
-	/// first button's question.
+	/// TYPE_SINGLE_QUESTION starts from the selected question. TYPE_PART_OF_SURVEY is used from the
+	/// summary and starts at the first button's question.
 	/// </summary>
 	public void OnClickOpenShowResults() {
-		int startType = 1;
+		int startType = PanelQuestion.TYPE_SINGLE_QUESTION;
 		MySurveyQuestion q = this.questionSelected;
 		// Survey
 		if (q == null) {
-			startType = 0;
+			startType = PanelQuestion.TYPE_PART_OF_SURVEY;
 			q = this.questionButtons [0].question;
 		}
 		this.ShowResults (q, startType);
@@ -341,9 +341,9 @@ public class PanelServerSurvey : MyMenuPanel {
 	public void OpenNext(MySurveyQuestion qOpened) {
 		for (int i = 0; i < allQuestions.Count; i++) {
 			// Does nothing on the last question or when the ID isn't found. Navigation always uses
-			// type 0.
+			// TYPE_PART_OF_SURVEY.
 			if (allQuestions [i].QuestionID.Equals (qOpened.QuestionID) && i < allQuestions.Count - 1) {
-				ShowResults (allQuestions [i + 1], 0);
+				ShowResults (allQuestions [i + 1], PanelQuestion.TYPE_PART_OF_SURVEY);
 				return;
 			}
 		}
@@ -352,7 +352,7 @@ public class PanelServerSurvey : MyMenuPanel {
 	public void OpenPrev(MySurveyQuestion qOpened) {		
 		for (int i = 0; i < allQuestions.Count; i++) {
 			if (allQuestions [i].QuestionID.Equals (qOpened.QuestionID) && i > 0) {
-				ShowResults (allQuestions [i - 1], 0);
+				ShowResults (allQuestions [i - 1], PanelQuestion.TYPE_PART_OF_SURVEY);
 				return;
 			}
 		}
