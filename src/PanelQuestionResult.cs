@@ -110,7 +110,7 @@ public class PanelQuestionResult : MyMenuPanel
 			{
 				// Shares are truncated against the number of responses. With 3 responses and 2
 				// votes the result is 66. In multi-answer questions the sum can go over 100.
-				perc = (int)((float)votations / (float) answers.Count * 100f);	
+				perc = (int)((float)votations / answers.Count * 100f);	
 			}
 			
 			OrderResults r = new OrderResults();
@@ -139,8 +139,6 @@ public class PanelQuestionResult : MyMenuPanel
 		public int total;
 		public int perc;
 	}
-	
-	static Comparison<OrderResults> eo;
 	
 	private static int SortByVotations(OrderResults p1, OrderResults p2)
 	{
