@@ -59,14 +59,15 @@ public class MyNetworkRequest_AllQuestionsSurvey : MyNetworkClientRequest {
 	// RX Response
 	//////////////
 	public override void ElaborateResponse(NetworkMessage netMsg) {
-		// A null or blank reply reports 9998. A blank message01 reports 9999.
+		// A null or blank reply reports ERROR_CODE_GENERIC. A blank message01 reports
+		// ERROR_CODE_SURVEY_NOT_AVAILABLE.
 		if (netMsg == null) {
-			this.waitingPanel.HandleError (9998);
+			this.waitingPanel.HandleError (PanelClient_LoadCheckSurvey.ERROR_CODE_GENERIC);
 			return;
 		}
 		string resStr = netMsg.ReadMessage<NetworkSystem.StringMessage> ().value;
 		if (MyUtils.IsStringBlank (resStr)) {
-			this.waitingPanel.HandleError (9998);
+			this.waitingPanel.HandleError (PanelClient_LoadCheckSurvey.ERROR_CODE_GENERIC);
 		} else {
 			this.ElaborateResponse (resStr);
 		}
@@ -76,7 +77,7 @@ public class MyNetworkRequest_AllQuestionsSurvey : MyNetworkClientRequest {
 		MyNetworkMessage response = MyNetworkMessage.Deserialize (msg);
 		
 		if (MyUtils.IsStringBlank (response.message01)) {
-			this.waitingPanel.HandleError (9999);
+			this.waitingPanel.HandleError (PanelClient_LoadCheckSurvey.ERROR_CODE_SURVEY_NOT_AVAILABLE);
 		} else {
 			// Domande
 			MySurveyQuestion[] questions = JsonConvert.DeserializeObject<MySurveyQuestion[]> (response.message01);
@@ -95,6 +96,6 @@ public class MyNetworkRequest_AllQuestionsSurvey : MyNetworkClientRequest {
 	}
 
 	public override void HandleError() {
-		this.waitingPanel.HandleError (9999);
+		this.waitingPanel.HandleError (PanelClient_LoadCheckSurvey.ERROR_CODE_SURVEY_NOT_AVAILABLE);
 	}
 }

@@ -94,14 +94,15 @@ public class MyNetworkRequest_CheckOpenQuestion : MyNetworkClientRequest {
 	// RX Response
 	//////////////
 	public override void ElaborateResponse(NetworkMessage netMsg) {
-		// A null or blank reply reports 9998. A blank message01 reports 9999.
+		// A null or blank reply reports ERROR_CODE_GENERIC. A blank message01 reports
+		// ERROR_CODE_QUESTION_NOT_AVAILABLE.
 		if (netMsg == null) {
-			this.waitingPanel.HandleError (9998);
+			this.waitingPanel.HandleError (PanelClient_LoadCheckQuestion.ERROR_CODE_GENERIC);
 			return;
 		}
 		string resStr = netMsg.ReadMessage<NetworkSystem.StringMessage> ().value;
 		if (MyUtils.IsStringBlank (resStr)) {
-			this.waitingPanel.HandleError (9998);
+			this.waitingPanel.HandleError (PanelClient_LoadCheckQuestion.ERROR_CODE_GENERIC);
 		} else {
 			this.ElaborateResponse (resStr);
 		}
@@ -111,7 +112,7 @@ public class MyNetworkRequest_CheckOpenQuestion : MyNetworkClientRequest {
 		MyNetworkMessage response = MyNetworkMessage.Deserialize (msg);
 		
 		if (MyUtils.IsStringBlank (response.message01)) {
-			this.waitingPanel.HandleError (9999);
+			this.waitingPanel.HandleError (PanelClient_LoadCheckQuestion.ERROR_CODE_QUESTION_NOT_AVAILABLE);
 		} else {
 			MySurveyQuestion currentQuestion = JsonConvert.DeserializeObject<MySurveyQuestion> (response.message01);
 			MySurveyAnswer lastAnswer = null;
@@ -133,7 +134,7 @@ public class MyNetworkRequest_CheckOpenQuestion : MyNetworkClientRequest {
 	}
 
 	public override void HandleError() {
-		this.waitingPanel.HandleError (9999);
+		this.waitingPanel.HandleError (PanelClient_LoadCheckQuestion.ERROR_CODE_QUESTION_NOT_AVAILABLE);
 	}
 
     private static int demoSessIntCount = 0;
