@@ -25,7 +25,7 @@ public class PanelQuestion : MyMenuPanel
 	private int questionType;
 	
 	/// <summary>
-	/// Selected answer IDs, comma-separated, for example "A,C"; empty means nothing is selected.
+	/// Selected answer IDs, comma-separated, for example "1,3"; empty means nothing is selected.
 	/// </summary>
 	private string answerSelected = string.Empty;
     
@@ -182,7 +182,7 @@ public class PanelQuestion : MyMenuPanel
 	private void RemoveThisAnswerFromSelected(string answerID)
 	{
 		// Rebuilds the list without the given ID, keeping the order of the others.
-		string[] ASelected = answerSelected.Split(new char[]{','});
+		string[] ASelected = answerSelected.Split(MySurveyAnswer.ANSWER_SEPARATOR);
 		string tToAdd = string.Empty;
 		
 		for (int a = 0; a < ASelected.Length; a++)
@@ -195,7 +195,7 @@ public class PanelQuestion : MyMenuPanel
 				}
 				else
 				{
-					tToAdd += ',' + ASelected[a];
+					tToAdd += MySurveyAnswer.ANSWER_SEPARATOR + ASelected[a];
 				}
 			}
 		}
@@ -211,7 +211,7 @@ public class PanelQuestion : MyMenuPanel
 		}
 		else
 		{
-			answerSelected += ',' + answerID;
+			answerSelected += MySurveyAnswer.ANSWER_SEPARATOR + answerID;
 		}
 	}
 	
@@ -219,7 +219,7 @@ public class PanelQuestion : MyMenuPanel
 	{
 		// Multi-answer toggles membership; any other type keeps a single selection, and clicking
 		// it again clears it.
-		if (question.QuestionType.Equals("MULTI_ANSWER"))
+		if (question.QuestionType.Equals(MySurveyQuestion.QUESTION_TYPE_MULTI))
 		{
 			if (IsThisAnswerSelected(answerID))
 			{
