@@ -128,7 +128,7 @@ public class MyDataManager : MonoBehaviour
 
         string path = getMainFolderPath() + "/" + fileName;
 
-        if (!Directory.Exists(getMainFolderPath() + string.Empty)) Directory.CreateDirectory(getMainFolderPath() + string.Empty);
+        if (!Directory.Exists(getMainFolderPath())) Directory.CreateDirectory(getMainFolderPath());
 
         try
         {
